@@ -1,0 +1,4 @@
+public class MissionEndMenuManager
+{
+    public static bool isRevivePlayer;
+}

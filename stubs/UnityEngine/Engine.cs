@@ -68,7 +68,7 @@ namespace UnityEngine
                 agent.transform.position = Vector3.MoveTowards(agent.transform.position, agent.target, agent.speed * Time.deltaTime);
                 agent.hasPath = agent.transform.position != agent.target;
             }
-            foreach (Coroutine c in waiting.Where(c => c.due <= now && c.frame < frame).ToList())
+            foreach (Coroutine c in waiting.Where(c => c.due <= now + 1E-05 && c.frame < frame).ToList())
             {
                 waiting.Remove(c);
                 if (c.owner is null || c.owner)
@@ -178,7 +178,7 @@ namespace UnityEngine
         private static void Remove(Object obj)
         {
             GameObject go = obj as GameObject;
-            if (go == null)
+            if (go is null)
             {
                 Component c = (Component)obj;
                 c.destroyed = true;

@@ -224,9 +224,6 @@ public class DanController : MonoBehaviour
         this.isInHitState = false;
         if (UserPrefs.slowMoUse)
         {
-            float Speed = this.danAnimator.speed;
-            // In slow motion this multiplies the current animator speed by 0.2 again.
-            this.danAnimator.speed = this.PercentageReduction(Speed);
             if (this.sta_controller.isStaminaNill)
             {
                 this.behaviourTree.SetVariableValue("WalkSpeed", this.PercentageReduction(this.walkSpeed));

@@ -3,18 +3,203 @@ using Xunit;
 
 public class ZombieTests : GameTest
 {
+    private readonly MissionScene scene;
+
+    public ZombieTests()
+    {
+        this.scene = MissionScene.Empty();
+    }
+
+    private EnemyController Zombie<TState>(float x, float z) where TState : EnemyState, new()
+    {
+        return this.scene.AddZombie<TState>(new Vector3(x, 0.0F, z));
+    }
+
+    private float PlayerHealth
+    {
+        get { return this.scene.modeController.getDamageHandler().CurrentHealth; }
+    }
+
     [Fact]
     public void AttackingZombieReachesThePlayerAndHurtsHimByHalfInMissionOne()
     {
-        MissionScene scene = MissionScene.Empty();
-        EnemyController zombie = scene.AddZombie<Attack>(new Vector3(0.0F, 0.0F, 6.0F));
+        EnemyController zombie = this.Zombie<Attack>(0.0F, 6.0F);
         zombie.moveType = EnemyEnums.MoveType.FAST;
-        scene.root.SetActive(true);
-        vp_DamageHandler player = scene.modeController.getDamageHandler();
+        this.scene.root.SetActive(true);
         Engine.Run(1.0F);
-        Assert.Equal(100.0F, player.CurrentHealth);
+        Assert.Equal(100.0F, this.PlayerHealth);
         Engine.Run(2.0F);
-        Assert.True(Vector3.Distance(zombie.transform.position, scene.player.transform.position) <= zombie.EnemyAttackDistance);
-        Assert.Equal(100.0F - zombie.damage / 2.0F, player.CurrentHealth);
+        Assert.True(Vector3.Distance(zombie.transform.position, this.scene.player.transform.position) <= zombie.EnemyAttackDistance);
+        Assert.Equal(100.0F - zombie.damage / 2.0F, this.PlayerHealth);
+    }
+
+    [Fact]
+    public void ZombieChasesAtItsMoveTypeSpeedAndDoesNothingWhileTheGameIsOverOrInStory()
+    {
+        EnemyController runner = this.Zombie<Attack>(0.0F, 10.0F);
+        runner.moveType = EnemyEnums.MoveType.FAST;
+        EnemyController walker = this.Zombie<Attack>(10.0F, 0.0F);
+        this.scene.root.SetActive(true);
+        Engine.Run(0.1F);
+        Assert.Equal(runner.runningSpeed, runner.Agent.speed);
+        Assert.True(runner.GetComponent<Animator>().GetBool("isRun"));
+        Assert.Equal(walker.walkingSpeed, walker.Agent.speed);
+        Assert.True(walker.GetComponent<Animator>().GetBool("isWalk"));
+        GameManager.isGameOver = true;
+        Engine.Run(0.5F);
+        Assert.Equal(0.0F, runner.Agent.speed);
+        GameManager.isGameOver = false;
+        ModeController.isStoryModeActive = true;
+        Engine.Run(0.5F);
+        Assert.Equal(0.0F, runner.Agent.speed);
+    }
+
+    [Fact]
+    public void SwingDamagesLaterEveryThirdHitSoundsAndTheBloodIndicatorTurns()
+    {
+        UserPrefs.currentMissionNo = 2;
+        EnemyController zombie = this.Zombie<Attack>(1.9F, 0.0F);
+        this.scene.root.SetActive(true);
+        Engine.Run(1.5F);
+        Assert.Equal(100.0F, this.PlayerHealth);
+        Engine.Run(0.1F);
+        Assert.Equal(100.0F - zombie.damage, this.PlayerHealth);
+        GameObject blood = this.scene.menuManager.bloodIndicators[zombie.hitIndicatorType];
+        Assert.True(blood.activeSelf);
+        Assert.Equal(new Vector3(-1.0F, 0.0F, 0.0F), blood.transform.rotation * Vector3.up);
+        Assert.Empty(this.scene.gameManager.GetComponent<AudioSource>().played);
+        Engine.Run(2.0F);
+        Assert.Equal(100.0F - 3.0F * zombie.damage, this.PlayerHealth);
+        Assert.Equal(new[] { this.scene.gameManager.soundClips[0] }, this.scene.gameManager.GetComponent<AudioSource>().played);
+    }
+
+    [Fact]
+    public void DoubleVenomAttackDamagesTwiceAndShowsTheVenomIndicator()
+    {
+        EnemyController zombie = this.Zombie<Attack>(0.0F, 1.9F);
+        zombie.isDoubleAttack = true;
+        zombie.venomParticle = new GameObject("Venom");
+        this.scene.root.SetActive(true);
+        Engine.Run(2.1F);
+        Assert.Equal(100.0F - zombie.damage, this.PlayerHealth);
+        Assert.True(this.scene.menuManager.venomIndicator.activeSelf);
+        Assert.False(this.scene.menuManager.bloodIndicators[0].activeSelf);
+    }
+
+    [Fact]
+    public void SwingDamagesTheFirstColliderOnTheLineWithTheDamageMessage()
+    {
+        EnemyController attacker = this.Zombie<Attack>(0.0F, 1.8F);
+        EnemyController blocker = this.Zombie<Idle>(0.0F, 0.65F);
+        blocker.transform.position = new Vector3(0.0F, 0.5F, 0.65F);
+        this.scene.root.SetActive(true);
+        Engine.Run(1.6F);
+        Assert.Equal(100.0F, this.PlayerHealth);
+        Assert.Equal(100.0F - attacker.damage, blocker.health.health);
+    }
+
+    [Fact]
+    public void UnseenZombieWithinFortyUnitsIsPutOnTheRadarOnce()
+    {
+        EnemyController near = this.Zombie<Attack>(0.0F, 30.0F);
+        EnemyController far = this.Zombie<Attack>(0.0F, -50.0F);
+        EnemyController seen = this.Zombie<Attack>(30.0F, 0.0F);
+        seen.isVisible = true;
+        this.scene.root.SetActive(true);
+        Engine.Run(2.0F);
+        Assert.Equal(new[] { near.gameObject }, this.scene.miniMission.radarNew.enemies);
+    }
+
+    [Fact]
+    public void NormalHitHoldsTheZombieForASecond()
+    {
+        EnemyController zombie = this.Zombie<Attack>(0.0F, 10.0F);
+        zombie.moveType = EnemyEnums.MoveType.FAST;
+        this.scene.root.SetActive(true);
+        Engine.Run(0.1F);
+        Shoot(zombie, 10.0F);
+        Engine.Run(0.5F);
+        Assert.True(zombie.AnimController.getHit());
+        Engine.Run(0.8F);
+        Assert.False(zombie.AnimController.getHit());
+        Assert.Equal(0.0F, zombie.Agent.speed);
+        Engine.Run(0.3F);
+        Assert.Equal(zombie.runningSpeed, zombie.Agent.speed);
+    }
+
+    [Fact]
+    public void RoarHitRoarsOnceAndMakesARunner()
+    {
+        EnemyController zombie = this.Zombie<Attack>(0.0F, 10.0F);
+        zombie.hitType = EnemyEnums.HitType.ROAR;
+        this.scene.root.SetActive(true);
+        Engine.Run(0.1F);
+        Shoot(zombie, 10.0F);
+        Assert.Equal(2, zombie.randomNumber);
+        Assert.Equal(EnemyEnums.MoveType.RUNNER, zombie.moveType);
+        Engine.Run(0.5F);
+        Assert.Equal(2, zombie.GetComponent<Animator>().GetInteger("randomNumber"));
+        Shoot(zombie, 10.0F);
+        Assert.Equal(1, zombie.randomNumber);
+    }
+
+    [Fact]
+    public void StepBackHitStepsBackLaterAndANewHitEndsTheEarlierStepBack()
+    {
+        EnemyController zombie = this.Zombie<Attack>(0.0F, 10.0F);
+        zombie.hitType = EnemyEnums.HitType.STEP_BACK;
+        this.scene.root.SetActive(true);
+        Engine.Run(0.1F);
+        Shoot(zombie, 10.0F);
+        Engine.Run(1.7F);
+        Assert.True(zombie.isMoveBack);
+        Shoot(zombie, 10.0F);
+        Assert.False(zombie.isMoveBack);
+        Vector3 before = zombie.transform.position;
+        Engine.Run(2.0F);
+        Assert.Equal(before - new Vector3(0.0F, 0.0F, 0.4F), zombie.transform.position);
+    }
+
+    [Fact]
+    public void LegShotZombieFallsThenCrawls()
+    {
+        EnemyController zombie = this.Zombie<Attack>(0.0F, 10.0F);
+        this.scene.root.SetActive(true);
+        Engine.Run(0.1F);
+        zombie.isLeg = true;
+        Shoot(zombie, 10.0F);
+        Engine.Run(0.5F);
+        Assert.True(zombie.GetComponent<Animator>().GetBool("isLegShot"));
+        Assert.Equal(0.0F, zombie.Agent.speed);
+        Engine.Run(0.85F);
+        Assert.True(zombie.GetComponent<Animator>().GetBool("isCrawl"));
+        Assert.Equal(EnemyEnums.MoveType.CRAWLER, zombie.moveType);
+        Assert.Equal(0.4F, zombie.Agent.speed);
+        Engine.Run(0.15F);
+        Assert.Equal(1.0F, zombie.Agent.speed);
+    }
+
+    [Fact]
+    public void WanderingOrIdleZombieThatIsShotAttacks()
+    {
+        EnemyController wanderer = this.Zombie<MoveAround>(10.0F, 10.0F);
+        wanderer.Destination = MissionScene.Part("Goal", this.scene.root, new Vector3(20.0F, 0.0F, 10.0F)).transform;
+        EnemyController idle = this.Zombie<Idle>(-10.0F, 10.0F);
+        this.scene.root.SetActive(true);
+        Engine.Run(1.0F);
+        Assert.Equal(EnemyEnums.States.WALK, wanderer.State);
+        Assert.Equal(new Vector3(11.0F, 0.0F, 10.0F), wanderer.transform.position);
+        Assert.Equal(EnemyEnums.States.IDLE, idle.State);
+        Assert.True(idle.GetComponent<Animator>().GetBool("isIdle"));
+        Shoot(wanderer, 10.0F);
+        Shoot(idle, 10.0F);
+        Engine.Run(0.1F);
+        foreach (EnemyController zombie in new[] { wanderer, idle })
+        {
+            Assert.Equal(EnemyEnums.States.ATTACK, zombie.State);
+            Assert.NotNull(zombie.GetComponent<Attack>());
+            Assert.Null(zombie.GetComponent<MoveAround>());
+            Assert.Null(zombie.GetComponent<Idle>());
+        }
     }
 }

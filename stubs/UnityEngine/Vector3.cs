@@ -54,12 +54,22 @@ namespace UnityEngine
 
         public static bool operator ==(Vector3 a, Vector3 b)
         {
-            return (a - b).magnitude < 1E-05F;
+            return (a - b).magnitude < 1E-03F;
         }
 
         public static bool operator !=(Vector3 a, Vector3 b)
         {
             return !(a == b);
+        }
+
+        public override bool Equals(object other)
+        {
+            return other is Vector3 && this == (Vector3)other;
+        }
+
+        public override int GetHashCode()
+        {
+            return 0;
         }
 
         public static float Dot(Vector3 a, Vector3 b)

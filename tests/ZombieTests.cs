@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -201,5 +202,136 @@ public class ZombieTests : GameTest
             Assert.Null(zombie.GetComponent<MoveAround>());
             Assert.Null(zombie.GetComponent<Idle>());
         }
+    }
+
+    [Fact]
+    public void ShotsTakeHealthUntilTheZombieDiesFallsAsARagdollAndIsCounted()
+    {
+        EnemyController zombie = this.Zombie<Attack>(0.0F, 10.0F);
+        this.scene.root.SetActive(true);
+        Engine.Run(0.1F);
+        Constants.isFiftryPercentDamagePowerUp = true;
+        Shoot(zombie, 40.0F);
+        Assert.Equal(40.0F, zombie.health.health);
+        Constants.isFiftryPercentDamagePowerUp = false;
+        Engine.Run(0.1F);
+        Shoot(zombie, 40.0F);
+        Assert.Equal(EnemyEnums.States.DEAD, zombie.State);
+        Assert.True(zombie.GetComponent<Animator>().GetBool("isDead"));
+        Assert.False(zombie.GetComponent<CapsuleCollider>().enabled);
+        Assert.True(zombie.ragdoll.activeSelf);
+        Assert.False(zombie.Bones.activeSelf || zombie.Meshes[0].activeSelf);
+        Assert.True(zombie.ragdoll.GetComponent<Rigidbody>().velocity.z > 0.0F);
+        Assert.Equal(1, MissionManager.totalKills);
+        Assert.Empty(this.scene.enemyWave.enemies);
+        Assert.Empty(this.scene.miniMission.radarNew.enemies);
+        Assert.Equal("Untagged", zombie.tag);
+        Assert.Contains(zombie.deathSound, zombie.soundSource.played);
+        Assert.Equal("ZOMBIE", this.scene.menuManager.infoLabel.text);
+        Assert.True(this.scene.menuManager.infoPanel.activeSelf);
+        Engine.Run(7.0F);
+        Assert.False(this.scene.menuManager.infoPanel.activeSelf);
+        Assert.Null(zombie.GetComponent<BulletHit>());
+    }
+
+    [Fact]
+    public void ExploderLeavesTheRadarWithoutTheKillCount()
+    {
+        EnemyController zombie = this.Zombie<Attack>(0.0F, 10.0F);
+        zombie.enemyType = EnemyEnums.Type.EXPLODER;
+        this.scene.root.SetActive(true);
+        Engine.Run(0.1F);
+        Shoot(zombie, 100.0F);
+        Assert.Equal(0, MissionManager.totalKills);
+        Assert.NotEqual(EnemyEnums.States.DEAD, zombie.State);
+        Assert.Equal("Untagged", zombie.tag);
+        Assert.Empty(this.scene.miniMission.radarNew.enemies);
+    }
+
+    [Fact]
+    public void LastBulletKillFreezesTheAnimatorUntilLastDeathPlaysIt()
+    {
+        EnemyController zombie = this.Zombie<Attack>(0.0F, 10.0F);
+        this.scene.root.SetActive(true);
+        Engine.Run(0.1F);
+        this.scene.gameManager.currentGameState = GameManager.GameState.LASTBULLETANIMATION;
+        Shoot(zombie, 100.0F);
+        Engine.Run(0.1F);
+        Animator animator = zombie.GetComponent<Animator>();
+        Assert.Equal(0.0F, animator.speed);
+        Assert.False(this.scene.menuManager.infoPanel.activeSelf);
+        zombie.GetComponent<BulletHit>().LastDeath();
+        Assert.True(animator.GetBool("isDead"));
+        Assert.Equal(zombie.animationSpeed, animator.speed);
+        Assert.True(this.scene.menuManager.infoPanel.activeSelf);
+        Assert.Equal(2, zombie.soundSource.played.Count(clip => clip == zombie.deathSound));
+        Engine.Run(6.0F);
+        Assert.False(this.scene.menuManager.infoPanel.activeSelf);
+    }
+
+    [Fact]
+    public void DeathStateTurnsTheAgentOffAndPlaysTheDeath()
+    {
+        EnemyController zombie = this.Zombie<Idle>(0.0F, 10.0F);
+        this.scene.root.SetActive(true);
+        Engine.Run(0.1F);
+        zombie.gameObject.AddComponent<Death>().execute(zombie.gameObject);
+        Assert.False(zombie.Agent.enabled);
+        Assert.True(zombie.GetComponent<Animator>().GetBool("isDead"));
+        Assert.Contains(zombie.deathSound, zombie.soundSource.played);
+    }
+
+    [Fact]
+    public void BossShotsSetTheBarAndEachQuarterCallsAWaveAndRoarsAboveTwoHundred()
+    {
+        EnemyController boss = this.Zombie<Attack>(0.0F, 10.0F);
+        boss.isBoss = true;
+        boss.health.MAX_HEALTH = 1000.0F;
+        boss.health.health = 1000.0F;
+        boss.bossParticleEffect = MissionScene.Part("BossEffect", boss.gameObject, Vector3.zero);
+        boss.bossParticleEffect.SetActive(false);
+        this.scene.root.SetActive(true);
+        Engine.Run(0.1F);
+        Shoot(boss, 300.0F);
+        Assert.Equal(0.7F, this.scene.menuManager.bossHealthBar.fillAmount, 3);
+        Assert.True(this.scene.miniMission.bossWaves[0].activeSelf);
+        Assert.True(boss.bossParticleEffect.activeSelf);
+        Assert.True(this.scene.modeController.glowEffect.activeSelf);
+        Engine.Run(0.5F);
+        Assert.Equal(2, boss.GetComponent<Animator>().GetInteger("randomNumber"));
+        Assert.True(boss.AnimController.getHit());
+        Shoot(boss, 500.0F);
+        Assert.Equal(0.2F, this.scene.menuManager.bossHealthBar.fillAmount, 3);
+        Assert.Equal(500.0F, boss.quaterlyHealth);
+    }
+
+    [Fact]
+    public void BossAnimationEventsThrowTheWeaponRoarStompAndShake()
+    {
+        EnemyController boss = this.Zombie<Attack>(0.0F, 10.0F);
+        boss.isBoss = true;
+        boss.bossWeapon = MissionScene.Part("Weapon", boss.gameObject, Vector3.zero);
+        boss.weaponThrowPivotPoint = MissionScene.Part("Pivot", boss.gameObject, new Vector3(0.0F, 1.0F, 11.0F));
+        boss.weaponThrowObject = new GameObject("Thrown");
+        boss.weaponThrowObject.tag = "Weapon";
+        Resources.Add("Thrown", boss.weaponThrowObject);
+        boss.roar = new AudioClip();
+        boss.stepSound = new AudioClip();
+        this.scene.root.SetActive(true);
+        Engine.Run(0.1F);
+        boss.SendMessage("throwBossWeapon", null, SendMessageOptions.DontRequireReceiver);
+        Assert.False(boss.bossWeapon.activeSelf);
+        Transform thrown = GameObject.FindGameObjectWithTag("Weapon").transform;
+        Assert.Equal(boss.weaponThrowPivotPoint.transform.position, thrown.position);
+        Assert.Equal(new Vector3(0.0F, 0.0F, -1.0F), thrown.forward);
+        boss.SendMessage("ActiveWeapon", null, SendMessageOptions.DontRequireReceiver);
+        Assert.True(boss.bossWeapon.activeSelf);
+        boss.SendMessage("playRoarSound", null, SendMessageOptions.DontRequireReceiver);
+        boss.SendMessage("playStepSoundByEvent", null, SendMessageOptions.DontRequireReceiver);
+        Assert.Contains(boss.roar, boss.soundSource.played);
+        Assert.Contains(boss.stepSound, boss.soundSource.played);
+        Assert.True(this.scene.modeController.stompEffect.activeSelf);
+        boss.SendMessage("sendWaveMessage", null, SendMessageOptions.DontRequireReceiver);
+        Assert.True(this.scene.modeController.waveEffect.activeSelf);
     }
 }

@@ -20,8 +20,8 @@ public class MissionScene
     public static MissionScene Build()
     {
         MissionScene scene = Empty();
-        scene.AddZombie<Attack>(new Vector3(0.0F, 0.0F, 10.0F)).moveType = EnemyEnums.MoveType.FAST;
-        scene.AddZombie<MoveAround>(new Vector3(3.0F, 0.0F, 3.0F)).Destination = Part("ZombieGoal", scene.root, new Vector3(-8.0F, 0.0F, 10.0F)).transform;
+        scene.AddZombie<Attack>(new Vector3(0.0F, 0.0F, 3.2F));
+        scene.AddZombie<MoveAround>(new Vector3(0.0F, 0.0F, -0.5F)).Destination = Part("ZombieGoal", scene.root, new Vector3(0.0F, 0.0F, -0.8F)).transform;
         scene.AddDan(new Vector3(-10.0F, 0.0F, -10.0F), new Vector3(-10.0F, 0.0F, 15.0F), new Vector3(10.0F, 0.0F, 15.0F), new Vector3(10.0F, 0.0F, -10.0F));
         GameObject map = Part("Map", scene.root, Vector3.zero);
         MapStateController mapState = map.AddComponent<MapStateController>();

@@ -38,7 +38,7 @@ namespace UnityEngine
         public static Object Instantiate(Object original)
         {
             GameObject copy = Engine.Copy((GameObject)original);
-            copy.SetActive(((GameObject)original).activeSelf);
+            copy.SetActive(true);
             return copy;
         }
 
@@ -47,7 +47,7 @@ namespace UnityEngine
             GameObject copy = Engine.Copy((GameObject)original);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            copy.SetActive(((GameObject)original).activeSelf);
+            copy.SetActive(true);
             return copy;
         }
 

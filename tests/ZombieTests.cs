@@ -225,7 +225,7 @@ public class ZombieTests : GameTest
         Assert.Equal(1, MissionManager.totalKills);
         Assert.Empty(this.scene.enemyWave.enemies);
         Assert.Empty(this.scene.miniMission.radarNew.enemies);
-        Assert.Equal("Untagged", zombie.tag);
+        Assert.Equal("Untagged", zombie.gameObject.tag);
         Assert.Contains(zombie.deathSound, zombie.soundSource.played);
         Assert.Equal("ZOMBIE", this.scene.menuManager.infoLabel.text);
         Assert.True(this.scene.menuManager.infoPanel.activeSelf);
@@ -244,7 +244,7 @@ public class ZombieTests : GameTest
         Shoot(zombie, 100.0F);
         Assert.Equal(0, MissionManager.totalKills);
         Assert.NotEqual(EnemyEnums.States.DEAD, zombie.State);
-        Assert.Equal("Untagged", zombie.tag);
+        Assert.Equal("Untagged", zombie.gameObject.tag);
         Assert.Empty(this.scene.miniMission.radarNew.enemies);
     }
 

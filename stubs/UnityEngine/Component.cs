@@ -10,8 +10,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return this.gameObject.transform; } }
-        public override string name { get { return this.gameObject.name; } set { this.gameObject.name = value; } }
-        public string tag { get { return this.gameObject.tag; } set { this.gameObject.tag = value; } }
 
         public T GetComponent<T>()
         {

@@ -24,7 +24,7 @@ namespace UnityEngine
         // max is left out.
         public static int Range(int min, int max)
         {
-            return max <= min ? min : generator.Next(min, max);
+            return generator.Next(min, max);
         }
 
         public static float Range(float min, float max)

@@ -406,7 +406,7 @@ public class Attack : EnemyState
     private bool isAttacking;
     private bool moveBlock;
     private bool isMove;
-    private float isIdleWait = Time.time;
+    private float isIdleWait;
     private bool isAttack;
     private bool isIdle;
     private bool isDone;
@@ -417,6 +417,7 @@ public class Attack : EnemyState
     public override void execute(GameObject enemy_)
     {
         this.enemy = enemy_;
+        this.isIdleWait = Time.time;
         this.enemyController = (EnemyController)this.enemy.GetComponent<EnemyController>();
         this.miniMission = this.enemyController.enemyWave;
         this.enemyController.State = EnemyEnums.States.ATTACK;

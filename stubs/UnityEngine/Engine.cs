@@ -34,7 +34,7 @@ namespace UnityEngine
             doomed.Clear();
             Resources.assets.Clear();
             now = 0.0;
-            Time.time = 0.0F;
+            Time.now = 0.0F;
             Time.timeScale = 1.0F;
             Random.generator = new System.Random(0);
         }
@@ -44,7 +44,7 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = 0.02F * Time.timeScale;
             now += Time.deltaTime;
-            Time.time = (float)now;
+            Time.now = (float)now;
             // Start where due, also for behaviours that a Start adds.
             List<MonoBehaviour> due;
             while ((due = Behaviours().Where(b => !b.started).ToList()).Count > 0)
@@ -169,6 +169,17 @@ namespace UnityEngine
             Step(new Coroutine(null, DestroyLater(obj, t)));
         }
 
+        internal static bool constructing;
+
+        // As in Unity, a component's constructor and field initializers may not read Time.time.
+        internal static Component Construct(Type type)
+        {
+            constructing = true;
+            Component component = (Component)Activator.CreateInstance(type);
+            constructing = false;
+            return component;
+        }
+
         private static IEnumerator DestroyLater(Object obj, float t)
         {
             yield return new WaitForSeconds(t);
@@ -205,7 +216,7 @@ namespace UnityEngine
             copy.transform.localScale = original.transform.localScale;
             foreach (Component c in original.components.Where(c => !(c is Transform)))
             {
-                Component part = (Component)Activator.CreateInstance(c.GetType());
+                Component part = Construct(c.GetType());
                 foreach (FieldInfo field in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
                 {
                     field.SetValue(part, field.GetValue(c));
@@ -252,9 +263,21 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time;
+        internal static float now;
         public static float deltaTime;
         public static float timeScale = 1.0F;
+
+        public static float time
+        {
+            get
+            {
+                if (Engine.constructing)
+                {
+                    throw new InvalidOperationException("Time.time may not be read in a component's constructor");
+                }
+                return now;
+            }
+        }
     }
 
     public static class Resources

@@ -48,7 +48,7 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component, new()
         {
-            T component = new T();
+            T component = (T)Engine.Construct(typeof(T));
             this.Attach(component);
             if (this.inScene && this.activeInHierarchy)
             {

@@ -222,6 +222,10 @@ public class DanController : MonoBehaviour
     public void setSpeedDAN()
     {
         this.isInHitState = false;
+        if (this.isDead)
+        {
+            return;
+        }
         if (UserPrefs.slowMoUse)
         {
             if (this.sta_controller.isStaminaNill)

@@ -113,6 +113,7 @@ public class DanTests : GameTest
     {
         DanController dan = this.SpawnDan();
         dan.startDan();
+        dan.animateHit();
         dan.animateDeath();
         Engine.Run(2.0F);
         Assert.True(dan.danAnimator.GetBool("isDead"));

@@ -20,7 +20,6 @@ public class CountDownScript : MonoBehaviour
 		if (isInstantPower) {
 			ConsumePower ();
 			isCountDownEnabled = false;
-			this.enabled = false;
 		} else {
 			isCountDownEnabled = true;
 		}
@@ -39,7 +38,6 @@ public class CountDownScript : MonoBehaviour
 			progressSpirte.fillAmount = ((float)(timeLimit / 10f));
 		} else {
 			isCountDownEnabled = false;
-			this.enabled = false;
 			ConsumePower ();
 		}
 	}

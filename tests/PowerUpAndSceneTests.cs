@@ -70,7 +70,6 @@ public class PowerUpAndSceneTests : GameTest
         Assert.False(shockWave.gameObject.activeSelf);
         Assert.False(PlayerDataController.Instance.playerData.isShockWavAvailable);
         shockWave.gameObject.SetActive(true);
-        shockWave.enabled = true;
         health.gameObject.SetActive(true);
         GameObject[] effects = GameObject.FindGameObjectsWithTag("Effect");
         Assert.Equal(new[] { "SHOCK_WAVEEffect", "SHOCK_WAVEEffect", "HEALTH_30Effect" }, effects.Select(effect => effect.name));
@@ -78,7 +77,7 @@ public class PowerUpAndSceneTests : GameTest
     }
 
     [Fact]
-    public void FiftyPercentDamageLastsUntilTheBarIsEmpty()
+    public void FiftyPercentDamageLastsUntilTheBarIsEmptyAndAppliesAgainOnTheNextUse()
     {
         CountDownScript damage = this.PowerUp(Constants.POWER_UPS_ENUM.DAMAGE_50, false);
         this.StartDan();
@@ -89,6 +88,8 @@ public class PowerUpAndSceneTests : GameTest
         Engine.Run(0.2F);
         Assert.False(Constants.isFiftryPercentDamagePowerUp);
         Assert.False(PlayerDataController.Instance.playerData.is50DamageAvailable);
+        damage.gameObject.SetActive(true);
+        Assert.True(Constants.isFiftryPercentDamagePowerUp);
     }
 
     private static GameObject[] Pieces()

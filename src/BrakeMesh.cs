@@ -62,7 +62,9 @@ public class BrakeMesh : MonoBehaviour {
 				GO.AddComponent<BoxCollider>();
 				Rigidbody rg1 = GO.AddComponent<Rigidbody>();
 				rg1.AddExplosionForce(10, transform.position, 30);
-				Destroy(GO, 1 + Random.Range(0.0f, 3.0f));
+				float life = 1 + Random.Range(0.0f, 3.0f);
+				Destroy(GO, life);
+				Destroy(mesh, life);
 			}
 		}
 		// Hides the original while the pieces fly; the object is destroyed 0.4 s later.

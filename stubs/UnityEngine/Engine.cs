@@ -191,9 +191,9 @@ namespace UnityEngine
             GameObject go = obj as GameObject;
             if (go is null)
             {
-                Component c = (Component)obj;
-                c.destroyed = true;
-                c.gameObject.components.Remove(c);
+                Component c = obj as Component;
+                obj.destroyed = true;
+                c?.gameObject.components.Remove(c);
                 return;
             }
             foreach (GameObject part in Tree(go))

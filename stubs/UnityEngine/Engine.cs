@@ -15,6 +15,7 @@ namespace UnityEngine
         private static readonly List<Object> doomed = new List<Object>();
         private static double now;
         private static int frame;
+        internal static bool constructing;
 
         public static void Run(float seconds)
         {
@@ -168,8 +169,6 @@ namespace UnityEngine
             }
             Step(new Coroutine(null, DestroyLater(obj, t)));
         }
-
-        internal static bool constructing;
 
         // As in Unity, a component's constructor and field initializers may not read Time.time.
         internal static Component Construct(Type type)

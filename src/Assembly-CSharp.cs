@@ -422,7 +422,7 @@ public class Attack : EnemyState
     {
         this.enemy = enemy_;
         this.isIdleWait = Time.time;
-        this.enemyController = (EnemyController)this.enemy.GetComponent<EnemyController>();
+        this.enemyController = this.enemy.GetComponent<EnemyController>();
         this.miniMission = this.enemyController.enemyWave;
         this.enemyController.State = EnemyEnums.States.ATTACK;
         this.StartCoroutine(this.doAttack());
@@ -491,7 +491,7 @@ public class Attack : EnemyState
             {
                 // The step-back target is 0.4 units behind the enemy. isMoveBack is set 1.19 s
                 // later by setMovebackTime.
-                Vector3 targetPosition = ((MonoBehaviour)enemyController).gameObject.transform.position - ((MonoBehaviour)enemyController).gameObject.transform.forward * 0.4F;
+                Vector3 targetPosition = enemyController.gameObject.transform.position - enemyController.gameObject.transform.forward * 0.4F;
                 enemyController.TargetPosition = targetPosition;
                 this.Invoke("setMovebackTime", 1.19F);
                 enemyController.isStepBackHit = false;
@@ -629,7 +629,7 @@ public class Attack : EnemyState
     }
     public void throwBossWeapon()
     {
-        if ((bool)enemyController.bossWeapon)
+        if (enemyController.bossWeapon)
         {
             enemyController.bossWeapon.SetActive(false);
             GameObject instantiateWeapon = (GameObject)GameObject.Instantiate(enemyController.weaponThrowObject, enemyController.weaponThrowPivotPoint.transform.position, enemyController.weaponThrowPivotPoint.transform.rotation);
@@ -638,14 +638,14 @@ public class Attack : EnemyState
     }
     public void ActiveWeapon()
     {
-        if ((bool)enemyController.bossWeapon)
+        if (enemyController.bossWeapon)
         {
             enemyController.bossWeapon.SetActive(true);
         }
     }
     public void playRoarSound()
     {
-        if ((bool)enemyController.roar)
+        if (enemyController.roar)
         {
             enemyController.soundSource.PlayOneShot(enemyController.roar);
         }
@@ -685,12 +685,12 @@ public class Attack : EnemyState
         // The distance is cached in a field that the chase test in runTowardsPlayer reads.
         // canAttack is the first operand of that condition, so it is always evaluated and the
         // cache is fresh before the chase test.
-        this.distance = Vector3.Distance(((MonoBehaviour)enemyController).gameObject.transform.position, enemyController.modeController.getActivePlayer().transform.position);
+        this.distance = Vector3.Distance(enemyController.gameObject.transform.position, enemyController.modeController.getActivePlayer().transform.position);
         // The enemy is added to the radar once, within 40 units, and only while not visible.
         if (this.distance < 40.0F && !enemyController.isRegisterdInRadar && !enemyController.isVisible)
         {
             enemyController.isRegisterdInRadar = true;
-            enemyController.enemyWave.minimission.radarNew.AddEnemy(((MonoBehaviour)enemyController).gameObject);
+            enemyController.enemyWave.minimission.radarNew.AddEnemy(enemyController.gameObject);
         }
         if (this.distance <= enemyController.EnemyAttackDistance)
         {
@@ -782,10 +782,10 @@ public class BulletHit : EnemyState
     public override void execute(GameObject enemy)
     {
         this.Enemy = enemy;
-        this.enemyController = (EnemyController)this.Enemy.GetComponent<EnemyController>();
+        this.enemyController = this.Enemy.GetComponent<EnemyController>();
         this.enemyController.setEscapeScenerio();
         this.enemyWave = this.enemyController.enemyWave;
-        int RandNumber = (int)Mathf.Floor(UnityEngine.Random.Range(1, 75));
+        int RandNumber = UnityEngine.Random.Range(1, 75);
         // Reaction codes: 1 is a normal hit and 0.3 s, 2 is a roar and 2 s, 3 is a step back and 2
         // s. A ROAR enemy roars only once, later hits play as normal, and ROAR also turns it into
         // a RUNNER.
@@ -884,7 +884,7 @@ public class BulletHit : EnemyState
                     this.enemyController.Agent.enabled = true;
                     // Turning off capsule colliders stops later shots and line casts from hitting
                     // the corpse.
-                    CapsuleCollider[] collider = ((MonoBehaviour)enemyController).gameObject.GetComponentsInChildren<CapsuleCollider>();
+                    CapsuleCollider[] collider = enemyController.gameObject.GetComponentsInChildren<CapsuleCollider>();
                     if (collider != null)
                     {
                         for (int i = 0; i < collider.Length; i++)
@@ -900,8 +900,8 @@ public class BulletHit : EnemyState
                     this.enemyWave.removeEnemy(enemy);
                     this.animate(enemyController.AnimController);
                 }
-                ((MonoBehaviour)this.enemyController).gameObject.tag = "Untagged";
-                this.enemyController.enemyWave.minimission.radarNew.RemoveEnemy(((MonoBehaviour)this.enemyController).gameObject);
+                this.enemyController.gameObject.tag = "Untagged";
+                this.enemyController.enemyWave.minimission.radarNew.RemoveEnemy(this.enemyController.gameObject);
             }
         }
         // During LASTBULLETANIMATION this component is kept.
@@ -938,29 +938,29 @@ public class BulletHit : EnemyState
                 // The hit is routed to the first of MoveAround, Attack or Idle found on the enemy.
                 // Leg shots apply only to non-boss enemies in Attack, and isLeg is cleared after
                 // one use.
-                if ((bool)((MonoBehaviour)this.enemyController).GetComponent("MoveAround"))
+                if (this.enemyController.GetComponent("MoveAround"))
                 {
-                    ((MonoBehaviour)this.enemyController).GetComponent<MoveAround>().state = EnemyEnums.States.BULLETHIT;
+                    this.enemyController.GetComponent<MoveAround>().state = EnemyEnums.States.BULLETHIT;
                 }
                 else
                 {
-                    if ((bool)((MonoBehaviour)this.enemyController).GetComponent("Attack"))
+                    if (this.enemyController.GetComponent("Attack"))
                     {
                         if (this.enemyController.isLeg && !this.enemyController.isBoss)
                         {
-                            ((MonoBehaviour)this.enemyController).GetComponent<Attack>().state = EnemyEnums.States.LEGSHOT;
+                            this.enemyController.GetComponent<Attack>().state = EnemyEnums.States.LEGSHOT;
                             this.enemyController.isLeg = false;
                         }
                         else
                         {
-                            ((MonoBehaviour)this.enemyController).GetComponent<Attack>().state = EnemyEnums.States.BULLETHIT;
+                            this.enemyController.GetComponent<Attack>().state = EnemyEnums.States.BULLETHIT;
                         }
                     }
                     else
                     {
-                        if ((bool)((MonoBehaviour)this.enemyController).GetComponent("Idle"))
+                        if (this.enemyController.GetComponent("Idle"))
                         {
-                            ((MonoBehaviour)this.enemyController).GetComponent<Idle>().state = EnemyEnums.States.BULLETHIT;
+                            this.enemyController.GetComponent<Idle>().state = EnemyEnums.States.BULLETHIT;
                         }
                     }
                 }
@@ -992,7 +992,7 @@ public class Death : EnemyState
     }
     public override void execute(GameObject enemy)
     {
-        EnemyController enemyController = (EnemyController)enemy.GetComponent<EnemyController>();
+        EnemyController enemyController = enemy.GetComponent<EnemyController>();
         // The agent is turned off before the death animation.
         enemyController.Agent.enabled = false;
         enemyController.animate(EnemyEnums.States.DEAD);

@@ -25,7 +25,7 @@ public class CountDownScript : MonoBehaviour
 		}
 		timeLimit = 10f;
 		// The bar shows the remaining time out of ten seconds: 7.5 s left gives a fill of 0.75.
-		progressSpirte.fillAmount = ((float)(timeLimit / 10f));
+		progressSpirte.fillAmount = timeLimit / 10f;
 	}
 
 	void FixedUpdate ()
@@ -35,7 +35,7 @@ public class CountDownScript : MonoBehaviour
 		if (timeLimit > 0) {
 			// Inside FixedUpdate this is the fixed step, scaled by Time.timeScale.
 			timeLimit -= Time.deltaTime;
-			progressSpirte.fillAmount = ((float)(timeLimit / 10f));
+			progressSpirte.fillAmount = timeLimit / 10f;
 		} else {
 			isCountDownEnabled = false;
 			ConsumePower ();
@@ -97,6 +97,6 @@ public class CountDownScript : MonoBehaviour
 			playerData.is50DamageAvailable = false;
 		}
 		gameObject.SetActive (false);
-		progressSpirte.fillAmount = ((float)1);
+		progressSpirte.fillAmount = 1f;
 	}
 }

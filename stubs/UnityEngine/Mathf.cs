@@ -10,11 +10,6 @@ namespace UnityEngine
         {
             return f >= 0.0F ? 1.0F : -1.0F;
         }
-
-        public static float Floor(float f)
-        {
-            return (float)Math.Floor(f);
-        }
     }
 
     public static class Random

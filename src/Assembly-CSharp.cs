@@ -727,19 +727,19 @@ public class Attack : EnemyState
         // The player-hit sound state fires on every third landed hit.
         if (count % 3 == 0)
         {
-            SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.PLAYER_HIT);
+            GameManager.Instance.ChangeState(GameManager.SoundState.PLAYER_HIT);
         }
         float angle = this.calculateAngleBtwPoints();
         if (enemyController.venomParticle != null)
         {
-            SingeltonBase<MenuManager>.Instance.VenomIndication(angle);
+            MenuManager.Instance.VenomIndication(angle);
         }
         else
         {
             // Enemies flagged as boss show no blood indicator unless their name is BOSS.
             if (!enemyController.isBoss || enemyController.name == EnemyEnums.Name.BOSS)
             {
-                SingeltonBase<MenuManager>.Instance.bloodIndication(enemyController.hitIndicatorType, angle);
+                MenuManager.Instance.bloodIndication(enemyController.hitIndicatorType, angle);
             }
         }
         // A double attack repeats the damage once more after another DamageInvokeTime. isDone is
@@ -830,7 +830,7 @@ public class BulletHit : EnemyState
         {
             if (this.enemyController.isBoss)
             {
-                SingeltonBase<MenuManager>.Instance.setBossHealthBar(this.enemyController.health.health, this.enemyController.health.MAX_HEALTH);
+                MenuManager.Instance.setBossHealthBar(this.enemyController.health.health, this.enemyController.health.MAX_HEALTH);
                 // A boss phase starts each time health falls to quaterlyHealth while still above
                 // 200, and then the threshold drops by quaterlyHealthFactor. With 750 and a factor
                 // of 250 it fires at 750, 500 and 250. A drop to 200 or less does not fire.
@@ -905,7 +905,7 @@ public class BulletHit : EnemyState
             }
         }
         // During LASTBULLETANIMATION this component is kept.
-        if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.LASTBULLETANIMATION)
+        if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.LASTBULLETANIMATION)
         {
             GameObject.Destroy(this.Enemy.gameObject.GetComponent("BulletHit"));
         }
@@ -919,10 +919,10 @@ public class BulletHit : EnemyState
     {
         if (this.enemyController.isDead)
         {
-            if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() != GameManager.GameState.LASTBULLETANIMATION)
+            if (GameManager.Instance.GetCurrentGameState() != GameManager.GameState.LASTBULLETANIMATION)
             {
                 AnimController.doDead(this.enemyController.animationSpeed);
-                SingeltonBase<MenuManager>.Instance.showDinoInfo(this.enemyController, 7.0F);
+                MenuManager.Instance.showDinoInfo(this.enemyController, 7.0F);
             }
             else
             {
@@ -974,7 +974,7 @@ public class BulletHit : EnemyState
     public void LastDeath()
     {
         this.enemyController.AnimController.doDead(this.enemyController.animationSpeed);
-        SingeltonBase<MenuManager>.Instance.showDinoInfo(this.enemyController, 6.0F);
+        MenuManager.Instance.showDinoInfo(this.enemyController, 6.0F);
         if (UserPrefs.isSoundEnabled)
         {
             this.enemyController.PlayDeathSound();

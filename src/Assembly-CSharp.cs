@@ -28,7 +28,6 @@ public class DanController : MonoBehaviour
     public ModeController modeController;
     private bool isStarted;
     private bool isInHitState;
-    public DanController() {}
     private void Start()
     {
         this.danAnimator = this.gameObject.GetComponent<Animator>();
@@ -259,8 +258,7 @@ public class DanController : MonoBehaviour
     }
     public void slowMotion()
     {
-        float Speed = this.danAnimator.speed;
-        this.danAnimator.speed = this.PercentageReduction(Speed);
+        this.danAnimator.speed = this.PercentageReduction(this.danAnimator.speed);
         if (this.sta_controller.isStaminaNill)
         {
             this.setDestination(this.PercentageReduction(this.walkSpeed));
@@ -291,8 +289,7 @@ public class DanController : MonoBehaviour
         // This keeps 20% of the input. For example 6 becomes 6 - 4.8 = 1.2, and 1.5 becomes 0.3.
         // On animator speed each call multiplies the current value, so two calls without
         // resetMotion give 1 * 0.2 * 0.2 = 0.04.
-        float speed = Speed - ((Speed * 80.0F) / 100.0F);
-        return speed;
+        return Speed - ((Speed * 80.0F) / 100.0F);
     }
     public bool IsEnemyInLineofSight(Transform currentTraget, Transform NextTarget)
     {
@@ -328,7 +325,6 @@ public class DanController : MonoBehaviour
         this.setDestination(this.runSpeed);
         this.danAnimator.SetBool("isRun", true);
         this.hasRevived = true;
-        return;
     }
     public void setDestination(float speed)
     {
@@ -346,7 +342,6 @@ public class DanCreater : MonoBehaviour
     public EnemyEnums.CIVILIAN_NAME dinosaurName;
     private DanController danController;
     public List<GameObject> destinationPosList;
-    public DanCreater() {}
     private void Start()
     {
         // The spawn marker's renderer is hidden, and the civilian is spawned at its position and
@@ -355,13 +350,11 @@ public class DanCreater : MonoBehaviour
         {
             this.GetComponent<Renderer>().enabled = false;
         }
-        GameObject enemy = null;
-        enemy = this.instantiateEnemy(this.gameObject);
+        GameObject enemy = this.instantiateEnemy(this.gameObject);
         this.danController = enemy.GetComponent<DanController>();
         // The list is shared by reference. DanWavePoint adds to it in Awake, which runs before
         // this Start for objects present at scene load.
         this.danController.destinationPosList = this.destinationPosList;
-        return;
     }
     public GameObject instantiateEnemy(GameObject Position)
     {
@@ -369,18 +362,14 @@ public class DanCreater : MonoBehaviour
         {
             return null;
         }
-        GameObject enemy = null;
-        string name = this.dinosaurName.ToString();
         // The prefab is loaded from Resources by the enum value's name, so the prefab name must
         // match it.
-        enemy = (GameObject)UnityEngine.GameObject.Instantiate(Resources.Load(name), Position.transform.position, Position.transform.rotation);
-        return enemy;
+        return (GameObject)GameObject.Instantiate(Resources.Load(this.dinosaurName.ToString()), Position.transform.position, Position.transform.rotation);
     }
 }
 public class DanWavePoint : MonoBehaviour
 {
     public DanCreater danCeater;
-    public DanWavePoint() {}
     private void Awake()
     {
         if (this.GetComponent<Renderer>())
@@ -491,8 +480,7 @@ public class Attack : EnemyState
             {
                 // The step-back target is 0.4 units behind the enemy. isMoveBack is set 1.19 s
                 // later by setMovebackTime.
-                Vector3 targetPosition = enemyController.gameObject.transform.position - enemyController.gameObject.transform.forward * 0.4F;
-                enemyController.TargetPosition = targetPosition;
+                enemyController.TargetPosition = enemyController.gameObject.transform.position - enemyController.gameObject.transform.forward * 0.4F;
                 this.Invoke("setMovebackTime", 1.19F);
                 enemyController.isStepBackHit = false;
             }
@@ -567,7 +555,6 @@ public class Attack : EnemyState
                     this.state = EnemyEnums.States.ATTACK;
                     enemyController.enemyRaycastPoint.transform.LookAt(enemyController.modeController.getActivePlayer().transform);
                     RaycastHit hit;
-                    Ray ray = new Ray(enemyController.enemyRaycastPoint.transform.position, enemyController.enemyRaycastPoint.transform.forward);
                     // The Linecast damages whatever collider comes first between the raycast point
                     // and the player, which need not be the player. The damage itself is delayed
                     // in attackIndication.
@@ -598,7 +585,6 @@ public class Attack : EnemyState
                     this.isBlood = false;
                     enemyController.Agent.enabled = true;
                     enemyController.Agent.ResetPath();
-                    Transform tempDestination = enemyController.Destination;
                     enemyController.Agent.angularSpeed = 400.0F;
                     enemyController.Destination = enemyController.modeController.getActivePlayer().transform;
                     enemyController.Agent.SetDestination(enemyController.Destination.transform.position);
@@ -778,7 +764,6 @@ public class BulletHit : EnemyState
     private GameObject Enemy;
     private EnemyController enemyController;
     private EnemyWave enemyWave;
-    public BulletHit() {}
     public override void execute(GameObject enemy)
     {
         this.Enemy = enemy;
@@ -983,7 +968,6 @@ public class BulletHit : EnemyState
 }
 public class Death : EnemyState
 {
-    public Death() {}
     private void Start()
     {
     }

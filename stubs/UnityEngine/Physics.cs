@@ -47,13 +47,6 @@ namespace UnityEngine
         public float distance;
     }
 
-    public struct Ray
-    {
-        public Ray(Vector3 origin, Vector3 direction)
-        {
-        }
-    }
-
     public class Collider : Behaviour
     {
         // Stand-in only: the sphere that the casts meet.

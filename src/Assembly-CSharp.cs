@@ -386,7 +386,7 @@ public class Attack : EnemyState
     private int hitProbability = 50;
     private GameObject enemy;
     private EnemyController enemyController;
-    private EnemyWave miniMission;
+    private EnemyWave enemyWave;
     private float timeToMove;
     public float waitTime;
     private int count;
@@ -399,7 +399,7 @@ public class Attack : EnemyState
     private bool isAttacking;
     private bool moveBlock;
     private bool isMove;
-    private float isIdleWait;
+    private float lastAttackTime;
     private bool isAttack;
     private bool isIdle;
     private bool isDone;
@@ -410,9 +410,9 @@ public class Attack : EnemyState
     public override void execute(GameObject enemy_)
     {
         this.enemy = enemy_;
-        this.isIdleWait = Time.time;
+        this.lastAttackTime = Time.time;
         this.enemyController = this.enemy.GetComponent<EnemyController>();
-        this.miniMission = this.enemyController.enemyWave;
+        this.enemyWave = this.enemyController.enemyWave;
         this.enemyController.State = EnemyEnums.States.ATTACK;
         this.StartCoroutine(this.doAttack());
     }
@@ -424,7 +424,7 @@ public class Attack : EnemyState
     {
         while (this.enemyController.State == EnemyEnums.States.ATTACK && this.enemyController.State != EnemyEnums.States.DEAD)
         {
-            this.runTowardsPlayer(this.enemyController, this.miniMission);
+            this.runTowardsPlayer(this.enemyController, this.enemyWave);
             yield return new WaitForSeconds(0.5F);
         }
         if (this.enemyController.State != EnemyEnums.States.ATTACK)
@@ -459,7 +459,7 @@ public class Attack : EnemyState
             this.enemyController.Agent.speed = 0.4F;
         }
     }
-    public void runTowardsPlayer(EnemyController enemyController, EnemyWave miniMission)
+    public void runTowardsPlayer(EnemyController enemyController, EnemyWave enemyWave)
     {
         if (GameManager.isGameOver || ModeController.isStoryModeActive || enemyController.isDead)
         {
@@ -538,7 +538,7 @@ public class Attack : EnemyState
                 enemyController.Agent.speed = 0.0F;
                 // Swings are spaced by waitTimeAfterAttack. isAttackEnabled adds a further 0.5 s
                 // lockout through EnableAttack.
-                if (Time.time >= this.isIdleWait + enemyController.waitTimeAfterAttack)
+                if (Time.time >= this.lastAttackTime + enemyController.waitTimeAfterAttack)
                 {
                     enemyController.isMoveBack = false;
                     if (enemyController.moveType == EnemyEnums.MoveType.CRAWLER)
@@ -565,7 +565,7 @@ public class Attack : EnemyState
                         this.StartCoroutine(this.attackIndication(hit));
                         enemyController.PlayAttackSound();
                     }
-                    this.isIdleWait = Time.time;
+                    this.lastAttackTime = Time.time;
                     enemyController.animate(this.state);
                 }
                 else
@@ -748,11 +748,11 @@ public class Attack : EnemyState
         // gives 0, one on the right gives 90, one on the left gives -90, and one behind gives
         // about 180. Mathf.Sign(0) is 1.
         Vector3 heading = this.transform.position - this.enemyController.modeController.getActivePlayer().transform.position;
-        float dot = Vector3.Angle(heading, this.enemyController.modeController.getActivePlayer().transform.forward);
+        float angle = Vector3.Angle(heading, this.enemyController.modeController.getActivePlayer().transform.forward);
         Vector3 cross = Vector3.Cross(Vector3.up, this.enemyController.modeController.getActivePlayer().transform.forward);
         float sign = Mathf.Sign(Vector3.Dot(heading, cross));
-        dot *= sign;
-        return dot;
+        angle *= sign;
+        return angle;
     }
     private void waitToChangeState()
     {

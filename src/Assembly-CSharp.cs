@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
 using UnityEngine;
-using UnityEngine.Networking;
-using UnityEngine.UI;
 #pragma warning disable 168
 #pragma warning disable 219
 public class DanController : MonoBehaviour

@@ -50,11 +50,3 @@ namespace UnityEngine
     {
     }
 }
-
-namespace UnityEngine.Networking
-{
-}
-
-namespace UnityEngine.UI
-{
-}
